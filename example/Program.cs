@@ -118,6 +118,7 @@ public static class Program
 			if (animation != null && animation.playing != null) shown.Append(" animation=" + animation.playing);
 			AudioSource audio = o.GetComponent<AudioSource>();
 			if (audio != null && audio.isPlaying) shown.Append(" sound pitch=" + audio.pitch.ToString("F2", CultureInfo.InvariantCulture));
+			if (o.guiText != null) shown.Append(" text=\"" + o.guiText.text + "\"");
 			Camera camera = o.GetComponent<Camera>();
 			if (camera != null) shown.Append(" fov=" + camera.fieldOfView.ToString("F1", CultureInfo.InvariantCulture) + " at " + o.transform.position);
 			PlayerController rider = o.GetComponent<PlayerController>();

@@ -86,8 +86,9 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 		{
 			if (UnityEngine.GameObject.Find("BestTime_Label"))
 			{
-				// A stored score of -1 means no best time, shown as dashes.
-				UnityEngine.GameObject.Find("BestTime_Label").SendMessage("setText", (GameDataManager.getInstance().getLevelScore(i + 1) != -1f ? Utils.timeToString(GameDataManager.getInstance().getLevelScore(i + 1)) : "--:--:--"));
+				// A stored score of -1 means no best time, shown as dashes. The level is the
+				// selected one, since a swipe passes the index of the item it started on.
+				UnityEngine.GameObject.Find("BestTime_Label").SendMessage("setText", (GameDataManager.getInstance().getLevelScore(Globe.list_currentIndex + 1) != -1f ? Utils.timeToString(GameDataManager.getInstance().getLevelScore(Globe.list_currentIndex + 1)) : "--:--:--"));
 			}
 		}
 		else if ((this.type == 2))

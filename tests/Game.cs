@@ -11,6 +11,9 @@ public abstract class GameTest
 	{
 		Program.Start();
 		Random.seed = 7;
+		// The race buttons' state lives on in PlayerManager from one test to the next.
+		PlayerManager.getInstance().onAccOver();
+		PlayerManager.getInstance().onBreakOver();
 	}
 
 	protected static void Do(params string[] commands)
@@ -28,6 +31,27 @@ public abstract class GameTest
 	protected static void ToTrackSelect()
 	{
 		Do("send StartUI onStartClick", "wait 0.1", "send SelectMode model1Click", "wait 0.1");
+	}
+
+	/// <summary>Through the menus to the race of the given level on bike 1; the scene is loaded
+	/// and its first frame has run.</summary>
+	protected static void StartRace(int level)
+	{
+		ToTrackSelect();
+		for (int i = 1; i < level; i++) Do("send List onNextClick");
+		Do("send child_" + level + " OnClick", "wait 0.4", "send child_1 OnClick", "wait 0.35");
+		Assert.Equal(Constant.MAIN_GAME_SCENE + level, Engine.loadedLevel);
+	}
+
+	protected static PlayerManager Manager { get { return PlayerManager.getInstance(); } }
+
+	protected static PlayerController Rider(string name) { return Obj(name).GetComponent<PlayerController>(); }
+
+	/// <summary>Puts a rider at x, z on the road and runs a frame.</summary>
+	protected static void Place(string rider, float x, float z)
+	{
+		Obj(rider).transform.position = new Vector3(x, 0.5f, z);
+		Engine.Frame();
 	}
 
 	protected static void NoErrors()
