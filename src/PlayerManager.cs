@@ -218,14 +218,14 @@ public class PlayerManager {
 			// A speed mission succeeds when the time is at or under the target. A rank mission
 			// succeeds when the rank is at or under the target.
 			result = ( !(_player.getCostTime()> Constant.missionTarget) );
-			if ( result && _player )   {
+			if ( _player )   {
 				_player.playAniAndSnd(result);
 			}
 			_gameController.StartCoroutine_Auto(_gameController.missionComplete(result));
 			Debug.Log(( ( ( ( (System.String)"目标时间："  ) +  Constant.missionTarget) +  "；花费时间："  ) +  _player.getCostTime() ));
 		} else if( missionType ==  Constant.RANK_MISSION )  {
 			result = (  ( _player.curRank) <=  Constant.missionTarget );
-			if ( result && _player )   {
+			if ( _player )   {
 				_player.playAniAndSnd(result);
 			}
 			_gameController.StartCoroutine_Auto(_gameController.missionComplete(result));

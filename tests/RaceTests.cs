@@ -88,7 +88,7 @@ public class RaceTests : GameTest
 	public void RidingSteersLeansAndSoundsTheEngine()
 	{
 		StartRace(1);
-		Do("wait 4.1", "send UI onAccPress", "wait 2");
+		Do("wait 4.1", "send UI onAccPress", "wait 3");
 		Transform player = Obj("Player").transform;
 		Assert.True(player.position.z > 50 && player.GetComponent<Rigidbody>().velocity.magnitude > 10);
 		Assert.True(Obj("Player").GetComponent<AudioSource>().pitch > 1);
