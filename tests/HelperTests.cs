@@ -183,7 +183,11 @@ public class HelperTests : GameTest
 		Utils.initNamePool();
 		Assert.Contains(Utils.getName(), names);
 		Utils utils = new GameObject("Utils").AddComponent<Utils>();
-		UnityScript.Lang.Array first = utils.getOtherPlayerData(), second = utils.getOtherPlayerData();
+		Random.seed = 3;
+		UnityScript.Lang.Array first = utils.getOtherPlayerData();
+		Random.seed = 3;
+		UnityScript.Lang.Array second = utils.getOtherPlayerData();
+		Assert.Equal(first.Cast<PlayerData>(), second.Cast<PlayerData>());
 		foreach (UnityScript.Lang.Array list in new[] { first, second })
 			Assert.Equal(names.OrderBy(n => n), list.Cast<PlayerData>().Select(p => p.playerName).OrderBy(n => n));
 		Assert.Equal(8.0f, first.Cast<PlayerData>().Single(p => p.playerName == "Alan.Brook").PlayerPower);

@@ -16,6 +16,8 @@ public class LapTests : GameTest
 		PlayerController player = Rider("Player");
 		Place("Player", 0, 200);
 		Assert.Equal(0, player.getCurPos());
+		Do("wait 1");
+		Assert.True(Obj("WrongWay"));
 		Place("Player", 0, 100);
 		Place("Player", 0, 200);
 		Place("Player", 300, 100);
@@ -24,7 +26,7 @@ public class LapTests : GameTest
 		Assert.Equal(2, player.curRound);
 		Assert.Equal(0, player.getCurPos());
 		Assert.True(Obj("LastLapTip"));
-		Assert.Equal("TipAni", Obj("LastLapTip").GetComponent<Animation>().playing ?? "TipAni");
+		Assert.Equal("TipAni", Obj("LastLapTip").GetComponent<Animation>().playing);
 		Assert.Equal(0.7f, Obj("LastLapTip").GetComponent<Animation>()["TipAni"].speed);
 		Do("wait 1");
 		Assert.Equal("2/2", UI("Lap_Label").text);
