@@ -180,10 +180,10 @@ public class PlayerManager {
 			if( ( _playerArr[ i ]) ==  (object)player   )   {
 				return -1;
 			}
-			// Null entries are removed during the scan, and the entry shifted into index i is
-			// checked next.
+			// Null entries are removed during the scan, which shifts the following entry into
+			// index i and skips checking it.
 			if( ( _playerArr[ i ] as Transform) ==  null   )   {
-				_playerArr.RemoveAt(i--);
+				_playerArr.RemoveAt(i);
 			}
 		}
 		_playerArr.Push(player);
