@@ -15,15 +15,11 @@ namespace UnityScript.Lang
 
 		public static implicit operator Array(string[] values) { return new Array(values); }
 
-		/// <summary>Setting it shortens the list (0 clears it) or pads it with nulls.</summary>
+		/// <summary>Setting it shortens the list; 0 clears it.</summary>
 		public int length
 		{
 			get { return items.Count; }
-			set
-			{
-				if (value < items.Count) items.RemoveRange(value, items.Count - value);
-				while (items.Count < value) items.Add(null);
-			}
+			set { items.RemoveRange(value, items.Count - value); }
 		}
 
 		public int Count { get { return items.Count; } }
