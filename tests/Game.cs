@@ -54,6 +54,12 @@ public abstract class GameTest
 		Engine.Frame();
 	}
 
+	/// <summary>Across the finish tags and out again, forward or reversed.</summary>
+	protected static void Lap(string rider, bool reversed = false)
+	{
+		foreach (float z in reversed ? new float[] { 45, 37, 33, 25 } : new float[] { 25, 33, 37, 45 }) Place(rider, 0, z);
+	}
+
 	protected static void NoErrors()
 	{
 		Assert.DoesNotContain(Engine.log, l => l.StartsWith("Error: System."));

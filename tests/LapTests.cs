@@ -3,12 +3,6 @@ using Xunit;
 
 public class LapTests : GameTest
 {
-	/// <summary>Across the finish tags and out again, forward or reversed.</summary>
-	static void Lap(string rider, bool reversed = false)
-	{
-		foreach (float z in reversed ? new float[] { 45, 37, 33, 25 } : new float[] { 25, 33, 37, 45 }) Place(rider, 0, z);
-	}
-
 	[Fact]
 	public void CheckpointsInOrderLapsByTheFinishTagsAndLastLapTip()
 	{

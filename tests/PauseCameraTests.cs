@@ -35,8 +35,7 @@ public class PauseCameraTests : GameTest
 	{
 		StartRace(1);
 		Do("wait 3.5");
-		Place("Player", 0, 33);
-		Place("Player", 0, 37);
+		Lap("Player");
 		Do("wait 1.6", "send UI onAgainClick", "wait 0.6");
 		Assert.Equal(1, Rider("Player").curRound);
 		Assert.Equal(0, Obj("MainPanel").transform.position.x);
