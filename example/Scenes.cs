@@ -134,6 +134,7 @@ public static class Scenes
 		o.AddComponent<AudioSource>();
 		PlayerController rider = o.AddComponent<PlayerController>();
 		rider.isAI = isAI;
+		if (isAI) return o;
 		rider.textures = Bikes();
 		rider.winSnd = Sound("WinSnd", o);
 		rider.lostSnd = Sound("LostSnd", o);
