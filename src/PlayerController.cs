@@ -146,7 +146,7 @@ public class PlayerController : UnityEngine.MonoBehaviour
 			if (curRound != (Constant.TOTAL_ROUND + 1))
 				curRound = lap;
 			//计算单圈用时
-			_costTime = PlayerManager.getInstance().getCurTime();
+			_costTime = PlayerManager.getInstance().getCurTime() - _totalTime;
 			_totalTime += _costTime;
 			_costTimeArr.Push(_costTime);
 			_costTime = 0;

@@ -79,6 +79,20 @@ public class LapTests : GameTest
 	}
 
 	[Fact]
+	public void TwoLapFinishTimeIsTheClockAtTheLine()
+	{
+		StartRace(2);
+		Do("wait 5");
+		Lap("Player");
+		Do("wait 5");
+		Lap("Player");
+		string clock = Utils.timeToString(Manager.getCurTime());
+		Do("wait 2");
+		Assert.Equal(clock, Obj("RankList_1").transform.Find("Time_Label").GetComponent<UIElement>().text);
+		Assert.Equal(clock, Utils.timeToString(GameDataManager.getInstance().getLevelScore(2)));
+	}
+
+	[Fact]
 	public void SpeedMissionFailsWhenTheClockRunsOut()
 	{
 		StartRace(1);
