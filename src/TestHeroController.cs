@@ -3,8 +3,8 @@ using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 /// <summary>
-/// Rigidbody controller that drives forward at a constant speed with steering, applying its own
-/// gravity setting only for the jump height.
+/// Rigidbody controller that drives forward at a constant speed with steering, pulled down by its
+/// own gravity setting instead of the engine's, which also sets the jump speed for the jump height.
 /// </summary>
 [Serializable]
 [UnityEngine.RequireComponent(typeof(UnityEngine.Rigidbody), typeof(UnityEngine.CapsuleCollider))]
@@ -67,6 +67,8 @@ public class TestHeroController : UnityEngine.MonoBehaviour
 				this.rigidbody.velocity = new UnityEngine.Vector3(a.x, (float)this.CalculateJumpVerticalSpeed(), a.z);
 			}
 		}
+		// Its own gravity pulls it down every step, in the air and on the ground.
+		this.rigidbody.AddForce(new UnityEngine.Vector3((float)0, (float)-this.gravity * UnityEngine.Time.deltaTime, (float)0), UnityEngine.ForceMode.VelocityChange);
 		// Turning happens every step, even in the air.
 		this.transform.Rotate((float)0, (float)((float)horizontal * (float)3), (float)0);
 		// Reset each step; OnCollisionStay sets it again while touching anything, so grounded

@@ -135,25 +135,25 @@ public class HelperTests : GameTest
 	}
 
 	[Fact]
-	public void TestHeroDrivesTurnsAndJumpsOnlyWhenGrounded()
+	public void TestHeroDrivesTurnsJumpsLandsAndFallsOffTheEdge()
 	{
-		GameObject ground = new GameObject("Ground");
-		ground.transform.position = new Vector3(0, -0.5f, 0);
-		ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+		GameObject floor = new GameObject("Floor");
+		floor.transform.position = new Vector3(0, -0.5f, 0);
+		floor.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
 		GameObject hero = new GameObject("Hero");
-		hero.transform.position = new Vector3(0, 3, 0);
-		hero.AddComponent<Rigidbody>();
-		hero.AddComponent<BoxCollider>();
+		hero.transform.position = new Vector3(0, 1, 0);
 		hero.AddComponent<TestHeroController>();
-		Do("key Jump down", "wait 0.1");
-		Assert.Equal(Vector3.zero, hero.rigidbody.velocity);
-		hero.transform.position = new Vector3(0, 0.5f, 0);
-		Do("key Jump up", "wait 0.1");
+		Do("wait 0.1");
 		Assert.Equal(10, hero.rigidbody.velocity.z, 2);
-		Do("axis Horizontal 1", "wait 0.1");
+		Do("axis Horizontal 1", "wait 0.1", "axis Horizontal 0");
 		Assert.Equal(18, hero.transform.eulerAngles.y, 1);
-		Do("key Jump down", "wait 0.1");
-		Assert.Equal(Mathf.Sqrt(40), hero.rigidbody.velocity.y, 2);
+		Do("key Jump down", "wait 0.05", "key Jump up");
+		float peak = 0;
+		for (int i = 0; i < 90; i++, Engine.Frame()) peak = System.Math.Max(peak, hero.transform.position.y);
+		Assert.InRange(peak, 2.8f, 3.1f);
+		Assert.Equal(1, hero.transform.position.y, 2);
+		Do("wait 6");
+		Assert.True(hero.transform.position.y < -10);
 	}
 
 	[Fact]

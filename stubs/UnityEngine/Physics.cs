@@ -38,7 +38,11 @@ namespace UnityEngine
 		Vector3 Half { get { Vector3 s = Vector3.Scale(size, transform.lossyScale) * 0.5f; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); } }
 	}
 
-	public class CapsuleCollider : Collider { }
+	/// <summary>Collides as its bounding box: radius 0.5 and height 2 along y, centred.</summary>
+	public class CapsuleCollider : BoxCollider
+	{
+		public CapsuleCollider() { size = new Vector3(1, 2, 1); }
+	}
 
 	public class Collision
 	{

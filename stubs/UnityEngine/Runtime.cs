@@ -230,6 +230,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public class RequireComponent : Attribute
 	{
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { }
+		public readonly Type[] types;
+
+		public RequireComponent(Type requiredComponent, Type requiredComponent2) { types = new[] { requiredComponent, requiredComponent2 }; }
 	}
 }
