@@ -156,6 +156,7 @@ public static class Scenes
 			GameObject roads = Obj("Roads");
 			for (int i = 0; i < 8; i++) Box("road" + i, Constant.ROAD_TAG, 0, -0.5f, i * 18.5f, 30, 1, 18.5f, false, roads);
 			roads.AddComponent<StartUI_Road_NoLimit>();
+			Box("Ground", Constant.ROAD_TAG, 0, -0.5f, 4950, 30, 1, 10000, false);
 			Box("Wall", Constant.WALL_TAG, -16, 1, 4950, 2, 4, 10000, false);
 			Box("Wall", Constant.WALL_TAG, 16, 1, 4950, 2, 4, 10000, false);
 			Box("Obstacle", Constant.OBSTACLE_TAG, 8, 0.5f, 300, 4, 1, 2, false);

@@ -99,6 +99,9 @@ public class HelperTests : GameTest
 		Assert.Null(UI("Speed_Label").text);
 		Assert.True(Obj("road0").transform.position.z > 100);
 		Assert.Contains(Engine.draws, d => d.StartsWith("map_3"));
+		Place("Player", 0, 300);
+		Do("wait 1");
+		foreach (string rider in new[] { "Enemy_1", "Enemy_2", "Enemy_3" }) Assert.Equal(0.5f, Obj(rider).transform.position.y, 2);
 	}
 
 	[Fact]
