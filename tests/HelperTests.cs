@@ -150,7 +150,7 @@ public class HelperTests : GameTest
 		Assert.Equal(10, hero.rigidbody.velocity.z, 2);
 		Do("axis Horizontal 1", "wait 0.1", "axis Horizontal 0");
 		Assert.Equal(18, hero.transform.eulerAngles.y, 1);
-		Do("key Jump down", "wait 0.05", "key Jump up");
+		Do("key Jump down", "wait 0.3", "key Jump up");
 		float peak = 0;
 		for (int i = 0; i < 90; i++, Engine.Frame()) peak = System.Math.Max(peak, hero.transform.position.y);
 		Assert.InRange(peak, 2.8f, 3.1f);
