@@ -69,8 +69,7 @@ public static class Scenes
 		HistoryInit carousel = list.AddComponent<HistoryInit>();
 		carousel.root = root;
 		carousel.type = type;
-		// count is the index of the last item.
-		carousel.count = items - 1;
+		carousel.count = items;
 		for (int i = 0; i < items; i++)
 		{
 			Move move = Obj("child_" + (i + 1), list).AddComponent<Move>();

@@ -60,9 +60,8 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 
 	public virtual void onNextClick()
 	{
-		// Lets the index reach count, one past the last laid-out item; changeSelect for type 2
-		// then looks up child_(count+1).
-		if ((Globe.list_currentIndex < count))
+		// Stops at the last item, count - 1.
+		if ((Globe.list_currentIndex < count - 1))
 		{
 			Globe.list_currentIndex++;
 		}
@@ -97,9 +96,7 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 			yield return new UnityEngine.WaitForSeconds(0.3f);
 			UnityEngine.GameObject go = null;
 			int j = 0;
-			// Runs through j equal to count, so a child named child_(count+1) must exist or Find
-			// returns null.
-			while (j <= this.count)
+			while (j < this.count)
 			{
 				go = ((UnityEngine.GameObject)((UnityEngine.Component)((UnityEngine.Component)this).gameObject.transform.Find("child_" + (j + 1))).gameObject);
 				if ((j == Globe.list_currentIndex))

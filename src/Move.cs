@@ -50,7 +50,7 @@ public class Move : UnityEngine.MonoBehaviour
 	public virtual void OnPress()
 	{
 		// A left swipe moves to the next item and a right swipe to the previous one.
-		if ((Globe.list_currentIndex < Globe.list_count && this.isLeft == true))
+		if ((Globe.list_currentIndex < Globe.list_count - 1 && this.isLeft == true))
 		{
 			Globe.list_currentIndex++;
 			((UnityEngine.Component)((UnityEngine.Component)this).transform.parent).SendMessage("changeSelect", this.index);
@@ -93,8 +93,9 @@ public class Move : UnityEngine.MonoBehaviour
 	public virtual void OnClick()
 	{
 		((UnityEngine.Component)((UnityEngine.Component)this).transform.parent).SendMessage("playSound");
-		// Clicking a side item steps one place toward it, not straight to it.
-		if ((Globe.list_currentIndex != index))
+		// Clicking a side item steps one place toward it, not straight to it. The click that ends
+		// a swipe changes nothing.
+		if ((this.isOnDrag != true && Globe.list_currentIndex != index))
 		{
 			if ((Globe.list_currentIndex > index))
 			{

@@ -55,12 +55,15 @@ public class MenuTests : GameTest
 		Do("send List onNextClick", "wait 1");
 		Assert.Equal("01:05:50", UI("BestTime_Label").text);
 		Assert.Equal(-310, X("child_1"), 1);
-		Do("send List onPrevClick", "send child_1 OnDrag -1,0", "send child_1 OnPress");
+		Do("send List onPrevClick", "send child_1 OnDrag -1,0", "send child_1 OnPress", "send child_1 OnClick");
 		Assert.Equal("01:05:50", UI("BestTime_Label").text);
-		Do("send child_2 OnDrag 1,0", "send child_2 OnPress");
+		Do("send child_2 OnDrag 1,0", "send child_2 OnPress", "send child_2 OnClick");
 		Assert.Equal("--:--:--", UI("BestTime_Label").text);
 		Do("send child_3 OnClick", "send child_3 OnClick", "wait 0.4");
 		Assert.Equal(Constant.SELECT_SCENE_SCENE, Engine.loadedLevel);
+		// Neither next nor a left swipe goes past the last item.
+		Do("send List onNextClick", "send child_3 OnDrag -1,0", "send child_3 OnPress", "send child_3 OnClick", "wait 1");
+		Assert.Equal(0, X("child_3"), 1);
 		Do("send child_3 OnClick", "wait 0.4");
 		Assert.Equal(3, Constant.selectLevel);
 		Assert.Equal(Constant.SELECT_CAR_SCENE, Engine.loadedLevel);
