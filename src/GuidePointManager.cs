@@ -8,7 +8,8 @@ public class GuidePointManager {
 	private static  GuidePointManager _instance ;
 
 	public virtual  void init (){
-		// Without a "GuiPoint" object, the point and player lists stay null.
+		_playerArr  = new UnityScript.Lang.Array();
+		// Without a "GuiPoint" object, the point list stays null.
 		if( ( GameObject.Find("GuiPoint")) ==  null  )   {
 			return ;
 		}
@@ -19,7 +20,6 @@ public class GuidePointManager {
 			// themselves. N is the child count.
 			_pointArr.Push(( (System.Object) GameObject.Find(( ( (System.String)"Cube" ) +  (i + 1) )).transform.position ));
 		}
-		_playerArr  = new UnityScript.Lang.Array();
 	}
 
 	public virtual  void registPlayer ( GameObject  player  ){

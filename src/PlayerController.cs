@@ -50,7 +50,8 @@ public class PlayerController : UnityEngine.MonoBehaviour
 		_transform.rigidbody.centerOfMass = new UnityEngine.Vector3(0, 0, 0);
 		// Pos triggers are named as 4 characters followed by a number, and only the next number in
 		// sequence counts. For example, with _curPos 3, "Pos_4" is taken and "Pos_6" is ignored.
-		_index = ((PlayerManager.getInstance().addPlayer(_transform) != -1)?PlayerManager.getInstance().addPlayer(_transform):_index);
+		int index = PlayerManager.getInstance().addPlayer(_transform);
+		_index = ((index != -1)?index:_index);
 		if (!isAI) {
 			myName = @"YOU";
 			// Skins the player's bike with the chosen car's texture; selectCar must be in the
@@ -318,15 +319,16 @@ public class PlayerController : UnityEngine.MonoBehaviour
 	{
 		//调整AI赛车的动力
 		if (isAI) {
-			// AI riders ahead of the player lose power and riders behind gain it, scaled by the
-			// checkpoint gap. Power below 6 is re-rolled to between 5 and 8.
-			if ((curRound > PlayerManager.getInstance().getPlayerRound()) || (_curPos > PlayerManager.getInstance().getPlayerPos())) {
-				power -= UnityEngine.Random.Range(0.5f, 1f) * (_curPos - PlayerManager.getInstance().getPlayerPos());
+			// AI riders ahead of the player (by lap, then checkpoint) lose power and riders behind
+			// gain it, scaled by the size of the checkpoint gap. Power below 6 is re-rolled to
+			// between 5 and 8.
+			if ((curRound > PlayerManager.getInstance().getPlayerRound()) || (curRound == PlayerManager.getInstance().getPlayerRound() && _curPos > PlayerManager.getInstance().getPlayerPos())) {
+				power -= UnityEngine.Random.Range(0.5f, 1f) * System.Math.Abs(_curPos - PlayerManager.getInstance().getPlayerPos());
 				if (power < 6f) {
 					power = UnityEngine.Random.Range(5f, 8f);
 				}
 			} else if ((curRound < PlayerManager.getInstance().getPlayerRound()) || (_curPos < PlayerManager.getInstance().getPlayerPos())) {
-				power += UnityEngine.Random.Range(0.5f, 1f) * (PlayerManager.getInstance().getPlayerPos() - _curPos);
+				power += UnityEngine.Random.Range(0.5f, 1f) * System.Math.Abs(PlayerManager.getInstance().getPlayerPos() - _curPos);
 			} else {
 				power = UnityEngine.Random.Range(5f, 8.5f);
 			}

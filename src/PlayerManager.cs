@@ -180,10 +180,10 @@ public class PlayerManager {
 			if( ( _playerArr[ i ]) ==  (object)player   )   {
 				return -1;
 			}
-			// Null entries are removed during the scan, which shifts the following entry into
-			// index i and skips checking it.
+			// Null entries are removed during the scan, and the entry shifted into index i is
+			// checked next.
 			if( ( _playerArr[ i ] as Transform) ==  null   )   {
-				_playerArr.RemoveAt(i);
+				_playerArr.RemoveAt(i--);
 			}
 		}
 		_playerArr.Push(player);
@@ -405,8 +405,8 @@ public class PlayerManager {
 		_N2ONum = 0;
 
 		Transform t  = null;
-		// Removing items while enumerating changes the list under the enumerator.
-		IEnumerator e = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(_playerArr);
+		// Walks a copy, so removing destroyed cars leaves the walk over the rest intact.
+		IEnumerator e = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(_playerArr.Slice(0, _playerArr.length));
 		while( e.MoveNext() ){
 			var item =  e.Current;
 			if( !( item is Transform ) ) item = Boo.Lang.Runtime.RuntimeServices.Coerce( item , typeof(Transform) );

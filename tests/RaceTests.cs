@@ -151,5 +151,15 @@ public class RaceTests : GameTest
 		behind.adjustPower();
 		Assert.True(behind.power >= slow + 1.5f);
 		Assert.True(ahead.power != power && ahead.power >= 5 && ahead.power <= 8.5f);
+		// A lap ahead at a lower checkpoint still leads; a lap behind at a higher one still trails.
+		PlayerController lapping = Rider("Enemy_3");
+		Lap("Enemy_3");
+		lapping.power = 8.5f;
+		lapping.adjustPower();
+		Assert.True(lapping.power < 8.5f);
+		Lap("Player");
+		ahead.power = 9;
+		ahead.adjustPower();
+		Assert.True(ahead.power > 9);
 	}
 }
