@@ -12,6 +12,7 @@ public class GameController : UnityEngine.MonoBehaviour
 	public int missionTarget;
 	public int missionLap = 1;
 	public static GameController instance;
+	private int _resets;
 	
 	public void  Awake()
 	{
@@ -20,16 +21,18 @@ public class GameController : UnityEngine.MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Riders stay paused for 3 s after a reset, while the UI counts in.
+	/// Riders stay paused for 3 s after the latest reset, while the UI counts in.
 	/// </summary>
 	public System.Collections.IEnumerator resetGame()
 	{
+		int reset = ++_resets;
 		PlayerManager.getInstance().isPause = true;
 		resetCamera();
 		PlayerManager.getInstance().reset();
 		ui.SendMessage(@"resetGame");
 		yield return new UnityEngine.WaitForSeconds(3);
-		PlayerManager.getInstance().isPause = false;
+		if (reset == _resets)
+			PlayerManager.getInstance().isPause = false;
 	}
 	
 	public System.Collections.IEnumerator missionComplete(bool win)

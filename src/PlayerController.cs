@@ -549,7 +549,7 @@ public class PlayerController : UnityEngine.MonoBehaviour
 				}
 				// Keeps the engine sound alive for 3 s past the last moment the bike was moving.
 				killEngine = UnityEngine.Time.time + killEngineSoundTimeout;
-			} else if (audioSource.isPlaying && UnityEngine.Time.time > killEngine || (PlayerManager.getInstance().getPlayerSpeed() == 0)) {
+			} else if (audioSource.isPlaying && UnityEngine.Time.time > killEngine && (PlayerManager.getInstance().getPlayerSpeed() == 0)) {
 				audioSource.Stop();
 			}
 		}

@@ -14,7 +14,7 @@ public class SimpleController : MonoBehaviour {
 		_transform = transform;
 	}
 
-	public virtual void OnColliderEnter ( Collider collider  ){
+	public virtual void OnTriggerEnter ( Collider collider  ){
 		Debug.Log(collider.name);
 	}
 

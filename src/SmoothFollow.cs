@@ -67,8 +67,9 @@ public class SmoothFollow : UnityEngine.MonoBehaviour
 		float y = (float)this.transform.eulerAngles.y;
 		float y2 = (float)this.transform.position.y;
 		y = (float)UnityEngine.Mathf.LerpAngle(y, num, ((float)((float)this.rotationDamping * (float)UnityEngine.Time.deltaTime)));
-		// The factor is heightDamping times one, not times deltaTime, so with the default 2 the
-		// lerp overshoots the target height rather than easing toward it.
+		// The factor is heightDamping times one, not times deltaTime: Lerp clamps the default 2 to
+		// 1, so the height starts from the goal each frame and the speed offset added below does
+		// not build up.
 		y2 = (float)UnityEngine.Mathf.Lerp(y2, num2, ((float)((float)this.heightDamping * (float)1f)));
 		UnityEngine.Quaternion quaternion = UnityEngine.Quaternion.Euler((float)0, y, (float)0);
 		// Both branches give speed times 0.05, so the 1.1 threshold has no effect; speed 20 gives
@@ -93,8 +94,9 @@ public class SmoothFollow : UnityEngine.MonoBehaviour
 	public virtual void OnGUI()
 	{
 		// Alpha moves by fadeSpeed per second, clamped to 0..1; at 0.3 a full fade takes about 3.3
-		// seconds.
-		this.currentAlpha = (float)((float)this.currentAlpha + (float)((float)this.fadeDirection * (float)this.fadeSpeed * (float)UnityEngine.Time.deltaTime));
+		// seconds. It moves once a frame, on the repaint event.
+		if (UnityEngine.Event.current.type == UnityEngine.EventType.Repaint)
+			this.currentAlpha = (float)((float)this.currentAlpha + (float)((float)this.fadeDirection * (float)this.fadeSpeed * (float)UnityEngine.Time.deltaTime));
 		this.currentAlpha = (float)UnityEngine.Mathf.Clamp01(((float)this.currentAlpha));
 		this.mycolor.a = ((float)this.currentAlpha);
 		UnityEngine.GUI.color = this.mycolor;
