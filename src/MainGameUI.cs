@@ -434,7 +434,8 @@ public class MainGameUI : MonoBehaviour
 	
 	/// <summary>
 	/// Also finds the start lights fresh and hides them along with all hints, since readyLight
-	/// depends on these references. _curPanel may be null on the first call, so it is checked.
+	/// depends on these references. _curPanel may be null on the first call, so it is checked, and
+	/// when it is already the main panel, that panel stays shown.
 	/// </summary>
 	IEnumerator showMainPanel()
 	{
@@ -452,10 +453,10 @@ public class MainGameUI : MonoBehaviour
 		pos.x = 1000;
 		mainPanel.transform.localPosition = pos;
 		iTween.moveTo(mainPanel,new Hashtable { { "x", 0 }, { "time", 0.5f } });
-		if(_curPanel)
+		if(_curPanel && _curPanel != mainPanel)
 		iTween.moveTo(_curPanel,new Hashtable { { "x", -3500 }, { "time", 0.5f } });
 		yield return new WaitForSeconds(0.5f);
-		if(_curPanel && _curPanel.active) _curPanel.SetActiveRecursively(false);
+		if(_curPanel && _curPanel != mainPanel && _curPanel.active) _curPanel.SetActiveRecursively(false);
 		_curPanel = mainPanel;
 	}
 	

@@ -24,7 +24,9 @@ public class PauseCameraTests : GameTest
 		Assert.Equal(new Vector3(2, 0.5f, 45), Obj("Player").transform.position);
 		Do("wait 4.1", "send UI onAccPress", "wait 1", "key R down", "wait 0.1");
 		Assert.Equal(new Vector3(2, 0.5f, 45), Obj("Player").transform.position);
-		Do("key R up", "wait 3.1", "platform android", "key Escape down", "wait 0.6");
+		Do("key R up", "wait 3.1");
+		Assert.True(Obj("MainPanel"));
+		Do("platform android", "key Escape down", "wait 0.6");
 		Assert.True(Obj("PausePanel"));
 		Do("send child_3 OnClick", "send child_3 OnClick", "send child_3 OnClick", "wait 0.4");
 		Assert.Equal(Constant.START_SCENE, Engine.loadedLevel);
