@@ -33,7 +33,7 @@ public class Constant : UnityEngine.MonoBehaviour
 	public static int SPEED_MISSION = 1;
 	public static int PVP_MISSION = 3;
 	public static int NO_LIMIT_MISSION = 4;
-	public static int PLAYR_SPEED = 40;
+	public static int PLAYER_SPEED = 40;
 	public static string ENGLISH = "en/";
 	public static string CHINESE = "zh/";
 	public static string CUR_LANGUAGE = ENGLISH;

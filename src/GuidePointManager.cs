@@ -22,7 +22,7 @@ public class GuidePointManager {
 		}
 	}
 
-	public virtual  void registPlayer ( GameObject  player  ){
+	public virtual  void registerPlayer ( GameObject  player  ){
 
 		// Duplicates are ignored, so each player is registered only once.
 		foreach( var e in _playerArr ){

@@ -34,7 +34,7 @@ public class MainGameUI : MonoBehaviour
 	[NonSerialized]static public MainGameUI instance;
 	private UnityScript.Lang.Array _allMotor;
 	private bool _start;
-	private int tempTime;
+	private int _seconds;
 	private bool _isDTips;
 	private bool _isNTips;
 	
@@ -43,7 +43,7 @@ public class MainGameUI : MonoBehaviour
 		// Frame rate is fixed at 60 so that per-frame UI motion keeps a steady pace.
 		Application.targetFrameRate = 60;
 		instance = this;
-		// UpdateS runs once a second from one second after load, so tempTime counts whole seconds
+		// UpdateS runs once a second from one second after load, so _seconds counts whole seconds
 		// of scene time.
 		InvokeRepeating("UpdateS",1,1);
 		_allMotor = new UnityScript.Lang.Array();
@@ -148,7 +148,7 @@ public class MainGameUI : MonoBehaviour
 		MainGameUI go = this;
 		// Setting _start to false stops the race before the results panel slides in.
 		_start = false;
-		go.StartCoroutine_Auto(go.showResaultPanel());
+		go.StartCoroutine_Auto(go.showResultPanel());
 		UnityScript.Lang.Array players = PlayerManager.getInstance().getPlayers();
 		Transform player;
 		GameObject listInfoP;
@@ -274,10 +274,10 @@ public class MainGameUI : MonoBehaviour
 	/// ignores presses before then, so the hint cannot be dismissed early.
 	/// </summary>
 	public virtual void UpdateS ()
-	{tempTime ++;
-		if(tempTime == 13)	showN2OTips();
+	{_seconds ++;
+		if(_seconds == 13)	showN2OTips();
 		// The wrong-way sprite shows when the player direction is false.
-		wayDirectionSp.active = !PlayerManager.getInstance().getPlayerDireciton();
+		wayDirectionSp.active = !PlayerManager.getInstance().getPlayerDirection();
 		if(lapLabel.active) lapLabel.SendMessage("setText",PlayerManager.getInstance().getPlayerLap() + string.Empty);
 		if(posLabel.active) posLabel.SendMessage("setText",PlayerManager.getInstance().getPlayerRank() + string.Empty);
 	}
@@ -313,9 +313,9 @@ public class MainGameUI : MonoBehaviour
 		Vector3 pausePos = pausePanel.transform.localPosition;
 		pausePos.x = -3500;
 		pausePanel.transform.localPosition = pausePos;
-		Vector3 resaultPos = resaultPanel.transform.localPosition;
-		resaultPos.x = -3500;
-		resaultPanel.transform.localPosition = resaultPos;
+		Vector3 resultPos = resaultPanel.transform.localPosition;
+		resultPos.x = -3500;
+		resaultPanel.transform.localPosition = resultPos;
 		Vector3 mainPos = mainPanel.transform.localPosition;
 		mainPos.x = 0;
 		mainPanel.transform.localPosition = mainPos;
@@ -395,7 +395,7 @@ public class MainGameUI : MonoBehaviour
 	public virtual void onN2OPress ()
 	{
 		PlayerManager.getInstance().onN2OPress();
-		if(tempTime < 13) return;
+		if(_seconds < 13) return;
 		_isN2O = true;
 		nSpeedTip.SetActiveRecursively(false);
 	}
@@ -419,7 +419,7 @@ public class MainGameUI : MonoBehaviour
 	/// The results panel slides in from x = 1000 while the current panel slides out to -3500. The
 	/// old panel is deactivated after the 0.5 s tween and the results panel becomes current.
 	/// </summary>
-	IEnumerator showResaultPanel()
+	IEnumerator showResultPanel()
 	{
 		resaultPanel.SetActiveRecursively(true);
 		Vector3 pos = resaultPanel.transform.localPosition;

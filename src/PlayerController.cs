@@ -38,7 +38,7 @@ public class PlayerController : UnityEngine.MonoBehaviour
 	private UnityScript.Lang.Array _missionFlagArr;
 	private float airTime = 0;
 	private float h;
-	private object lastDeriction;
+	private object lastDirection;
 	private int forward;
 	
 	
@@ -209,7 +209,7 @@ public class PlayerController : UnityEngine.MonoBehaviour
 		}
 	}
 	
-	private void  Deadth()
+	private void  Death()
 	{
 		speed = 0;
 	}
@@ -296,7 +296,7 @@ public class PlayerController : UnityEngine.MonoBehaviour
 		}
 	}
 	
-	public void  playIDEAni()
+	public void  playIdleAni()
 	{
 		_motor.animation.Play(@"idle");
 	}
@@ -370,7 +370,7 @@ public class PlayerController : UnityEngine.MonoBehaviour
 		getController();
 	}
 	
-	private void  adjustAIPostion()
+	private void  adjustAIPosition()
 	{
 		if (!_grounded) {
 			airTime += 1 * UnityEngine.Time.deltaTime;

@@ -43,7 +43,7 @@ public class PlayerManager {
 			return ;
 		}
 		_isAcc = true;
-		_this.playIDEAni();
+		_this.playIdleAni();
 	}
 
 	public virtual  void onAccOver (){
@@ -68,7 +68,7 @@ public class PlayerManager {
 			return ;
 		}
 		_isN2O = true;
-		_this.playIDEAni();
+		_this.playIdleAni();
 		// The boost itself is applied in updatePlayerSpeed. This check has no effect.
 		if( ( _N2ONum) >  0.01f )   {
 		}
@@ -156,9 +156,9 @@ public class PlayerManager {
 		}
 	}
 
-	 void playIDEAni (){
+	 void playIdleAni (){
 		if( null !=  _player )   {
-			_player.playIDEAni();
+			_player.playIdleAni();
 		}
 	}
 
@@ -369,7 +369,7 @@ public class PlayerManager {
 		GameObject.Find("RankT").guiText.text = "Lap: " + (_player.curRound + 1) + "/" + Constant.TOTAL_ROUND + "\n" + "Pos: " + _player.curRank + "/" + _playerArr.length + "\n" + "Way:" + _player.getDirection();
 	}
 
-	public virtual  bool getPlayerDireciton (){
+	public virtual  bool getPlayerDirection (){
 		return (_player.getDirection() );
 	}
 

@@ -52,7 +52,7 @@ public class SimpleController : MonoBehaviour {
 		return 0;
 	}
 	
-	public virtual void playIDEAni (){
+	public virtual void playIdleAni (){
 	}
 
 	public virtual void playStopAni (){

@@ -24,7 +24,7 @@ public class SplineManager {
 		_curSpline.Setup(false);
 	}
 
-	public virtual  void stopSline ( SplineController  cur  ){
+	public virtual  void stopSpline ( SplineController  cur  ){
 		// Only the active spline can stop itself, so a stale stop from an older spline is ignored.
 		if( _curSpline ==  cur )   {
 			_curSpline = null;

@@ -34,7 +34,7 @@ public class SplineTrigger : UnityEngine.MonoBehaviour
 			}
 			else if ((flagIndex == 1))
 			{
-				SplineManager.getInstance().stopSline(this._spline);
+				SplineManager.getInstance().stopSpline(this._spline);
 			}
 		}
 	}

@@ -30,16 +30,16 @@ public class Utils : MonoBehaviour
 		
 		// Same as radian * 180 / PI, but a zero radian (dx > 0, dy = 0) divides PI by zero and
 		// ends as 180 / infinity, which is 0.
-		float eulerAnlge = 180/(Mathf.PI/radian);
+		float eulerAngle = 180/(Mathf.PI/radian);
 		
 		// Acos only gives 0 to 180, so a negative dy flips the sign; e.g. (0,0) to (0,-1) gives
 		// -90.
 		if ( dy < 0)
-			eulerAnlge = -eulerAnlge;
+			eulerAngle = -eulerAngle;
 		else if (dy == 0 && dx < 0)
-			eulerAnlge = 180;
+			eulerAngle = 180;
 
-        return eulerAnlge;		
+        return eulerAngle;		
 	}
 	
 	public static Vector3 getHeight(Vector3 point, float direction) 
