@@ -45,13 +45,13 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 	{
 		if (null == this.audioSource)
 		{
-			this.audioSource = ((UnityEngine.AudioSource)((UnityEngine.Component)this).gameObject.GetComponent(typeof(UnityEngine.AudioSource)));
+			this.audioSource = (UnityEngine.AudioSource)this.gameObject.GetComponent(typeof(UnityEngine.AudioSource));
 		}
 	}
 
 	public virtual void onPrevClick()
 	{
-		if ((Globe.list_currentIndex > 0))
+		if (Globe.list_currentIndex > 0)
 		{
 			Globe.list_currentIndex--;
 		}
@@ -61,7 +61,7 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 	public virtual void onNextClick()
 	{
 		// Stops at the last item, count - 1.
-		if ((Globe.list_currentIndex < count - 1))
+		if (Globe.list_currentIndex < count - 1)
 		{
 			Globe.list_currentIndex++;
 		}
@@ -79,9 +79,9 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 
 	public virtual System.Collections.IEnumerator changeSelect(int i)
 	{
-		this.tScale = (float)0f;
-		this.isScale = (bool)true;
-		if ((this.type == 1))
+		this.tScale = 0f;
+		this.isScale = true;
+		if (this.type == 1)
 		{
 			if (UnityEngine.GameObject.Find("BestTime_Label"))
 			{
@@ -90,7 +90,7 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 				UnityEngine.GameObject.Find("BestTime_Label").SendMessage("setText", (GameDataManager.getInstance().getLevelScore(Globe.list_currentIndex + 1) != -1f ? Utils.timeToString(GameDataManager.getInstance().getLevelScore(Globe.list_currentIndex + 1)) : "--:--:--"));
 			}
 		}
-		else if ((this.type == 2))
+		else if (this.type == 2)
 		{
 			// The delay lets the swipe animation settle before price labels change.
 			yield return new UnityEngine.WaitForSeconds(0.3f);
@@ -98,16 +98,16 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 			int j = 0;
 			while (j < this.count)
 			{
-				go = ((UnityEngine.GameObject)((UnityEngine.Component)((UnityEngine.Component)this).gameObject.transform.Find("child_" + (j + 1))).gameObject);
-				if ((j == Globe.list_currentIndex))
+				go = this.gameObject.transform.Find("child_" + (j + 1)).gameObject;
+				if (j == Globe.list_currentIndex)
 				{
 					// Only the selected car shows its buy background, and only when it is not
 					// owned.
 					go.transform.FindChild("Buy_bg").gameObject.SetActiveRecursively(!GameDataManager.getInstance().checkCarIsOwn(j));
-					go.transform.FindChild("Price_Label").gameObject.SetActiveRecursively((bool)true);
+					go.transform.FindChild("Price_Label").gameObject.SetActiveRecursively(true);
 					if (GameDataManager.getInstance().checkCarIsOwn(j))
 					{
-						go.transform.FindChild("Price_Label").SendMessage("setText", (string)Constant.OWN_EN);
+						go.transform.FindChild("Price_Label").SendMessage("setText", Constant.OWN_EN);
 					}
 					else
 					{
@@ -117,15 +117,15 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 				}
 				else
 				{
-					go.transform.FindChild("Buy_bg").gameObject.SetActiveRecursively((bool)false);
-					go.transform.FindChild("Price_Label").gameObject.SetActiveRecursively((bool)false);
+					go.transform.FindChild("Buy_bg").gameObject.SetActiveRecursively(false);
+					go.transform.FindChild("Price_Label").gameObject.SetActiveRecursively(false);
 				}
 				j++;
 			}
 		}
 		UnityEngine.Debug.Log("////CarDataChange////");
 		// root is notified only while active; SendMessage with no receiver would log an error.
-		if (((bool)this.root.active) == true)
+		if (this.root.active)
 		{
 			this.root.SendMessage("changeSelect");
 		}
@@ -133,7 +133,7 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 
 	public virtual void playSound()
 	{
-		if ((this.audioSource != null))
+		if (this.audioSource != null)
 		{
 			this.audioSource.Play();
 		}
@@ -150,17 +150,16 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 	public virtual System.Collections.IEnumerator selectedOption(int index)
 	{
 		yield return new UnityEngine.WaitForSeconds(0.3f);
-		int option = index;
 		// Option 0 is restart, 1 is resume and 2 is quit.
-		if (option == 1)
+		if (index == 1)
 		{
 			this.root.SendMessage("onResumeClick");
 		}
-		else if (option == 0)
+		else if (index == 0)
 		{
 			this.root.SendMessage("onRestartClick");
 		}
-		else if (option == 2)
+		else if (index == 2)
 		{
 			this.root.SendMessage("onQuitClick");
 		}
@@ -178,16 +177,16 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 		int i = 0;
 		while (i < this.count)
 		{
-			go = ((UnityEngine.GameObject)((UnityEngine.Component)((UnityEngine.Component)this).gameObject.transform.Find("child_" + (i + 1))).gameObject);
-			((UnityEngine.Transform)go.transform).localPosition = new UnityEngine.Vector3(i * 450, (float)0, (float)0);
-			if ((this.type == 1))
+			go = this.gameObject.transform.Find("child_" + (i + 1)).gameObject;
+			go.transform.localPosition = new UnityEngine.Vector3(i * 450, 0, 0);
+			if (this.type == 1)
 			{
 				if (go.transform.FindChild("TimeLabel"))
 				{
 					go.transform.FindChild("TimeLabel").SendMessage("setText", (GameDataManager.getInstance().getLevelScore(i + 1) != -1f ? Utils.timeToString(GameDataManager.getInstance().getLevelScore(i + 1)) : "--:--:--"));
 				}
 			}
-			else if ((this.type == 2))
+			else if (this.type == 2)
 			{
 				UnityEngine.Debug.Log(GameDataManager.getInstance().checkCarIsOwn(i));
 			}
@@ -204,32 +203,32 @@ public class HistoryInit : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((this.isScale))
+		if (this.isScale)
 		{
 			// The stat bars grow from zero to full over about a third of a second after each
 			// change.
 			this.tScale += 3f * UnityEngine.Time.deltaTime;
-			if ((!(((bool)(this.tScale < 1f)))))
+			if (!(this.tScale < 1f))
 			{
-				this.tScale = (float)1f;
+				this.tScale = 1f;
 			}
-			if ((this.type == 2))
+			if (this.type == 2)
 			{
 				string strPS = (string)RuntimeServices.Coerce(GameDataManager.getInstance().getCarData(Globe.list_currentIndex)[0], typeof(string));
 				int num = UnityBuiltins.parseInt(strPS);
 				// Stats are integers on a scale of 7; element 0 is acceleration, 1 speed and 2
 				// control, e.g. 5 gives a fill of about 0.71.
-				this.accFill.SendMessage("setFillValue", (float)((float)num / (float)7 * this.tScale));
+				this.accFill.SendMessage("setFillValue", num / 7f * this.tScale);
 				strPS = (string)RuntimeServices.Coerce(GameDataManager.getInstance().getCarData(Globe.list_currentIndex)[1], typeof(string));
 				num = UnityBuiltins.parseInt(strPS);
-				this.spdFill.SendMessage("setFillValue", (float)((float)num / (float)7 * this.tScale));
+				this.spdFill.SendMessage("setFillValue", num / 7f * this.tScale);
 				strPS = (string)RuntimeServices.Coerce(GameDataManager.getInstance().getCarData(Globe.list_currentIndex)[2], typeof(string));
 				num = UnityBuiltins.parseInt(strPS);
-				this.ctlFill.SendMessage("setFillValue", (float)((float)num / (float)7 * this.tScale));
+				this.ctlFill.SendMessage("setFillValue", num / 7f * this.tScale);
 			}
 			if (this.tScale == 1f)
 			{
-				this.isScale = (bool)false;
+				this.isScale = false;
 			}
 		}
 	}
