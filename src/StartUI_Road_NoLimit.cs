@@ -32,7 +32,7 @@ public class StartUI_Road_NoLimit : UnityEngine.MonoBehaviour
 			// Children must be named road0, road1 and so on in order; _lastZ ends up as the z of
 			// the highest-numbered piece.
 			this._roadArr[i] = this.transform.FindChild("road" + i);
-			this._lastZ = ((float)this._roadArr[i].transform.position.z);
+			this._lastZ = this._roadArr[i].transform.position.z;
 			i++;
 		}
 	}
@@ -47,17 +47,15 @@ public class StartUI_Road_NoLimit : UnityEngine.MonoBehaviour
 		while (i < this._roadArr.Length)
 		{
 			// A piece is recycled once its z is more than 40 behind the player.
-			if ((!(((bool)((float)this._roadArr[i].transform.position.z >= (float)((float)this._player.transform.position.z - (float)40f)))) == true))
+			if (!(this._roadArr[i].transform.position.z >= this._player.transform.position.z - 40f))
 			{
-				float val;
-				UnityEngine.Vector3 y;
+				UnityEngine.Vector3 position;
 				// Each moved piece becomes the new last one, so pieces keep an even 18.5 spacing,
 				// e.g. last at 100 gives 118.5.
-				val = (float)this._lastZ + (float)this._dis;
-				y = this._roadArr[i].transform.position;
-				y.z = ((float)val);
-				this._roadArr[i].transform.position = y;
-				this._lastZ = ((float)this._roadArr[i].transform.position.z);
+				position = this._roadArr[i].transform.position;
+				position.z = this._lastZ + this._dis;
+				this._roadArr[i].transform.position = position;
+				this._lastZ = this._roadArr[i].transform.position.z;
 			}
 			i++;
 		}

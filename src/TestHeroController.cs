@@ -39,51 +39,51 @@ public class TestHeroController : UnityEngine.MonoBehaviour
 
 	public virtual void FixedUpdate()
 	{
-		float horizontal = (float)0;
-		if ((UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android))
+		float horizontal = 0;
+		if (UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android)
 		{
 			// On Android steering comes from device tilt along y, negated.
-			horizontal = (float)-UnityEngine.Input.acceleration.y;
+			horizontal = -UnityEngine.Input.acceleration.y;
 		}
 		else
 		{
-			horizontal = (float)UnityEngine.Input.GetAxis("Horizontal");
+			horizontal = UnityEngine.Input.GetAxis("Horizontal");
 		}
-		if ((bool)grounded)
+		if (grounded)
 		{
-			UnityEngine.Vector3 vector = new UnityEngine.Vector3(horizontal, (float)0, (float)1);
-			vector = this.transform.TransformDirection(vector);
-			vector *= speed;
-			UnityEngine.Vector3 a = this.rigidbody.velocity;
-			UnityEngine.Vector3 vector2 = vector - a;
+			UnityEngine.Vector3 targetVelocity = new UnityEngine.Vector3(horizontal, 0, 1);
+			targetVelocity = this.transform.TransformDirection(targetVelocity);
+			targetVelocity *= speed;
+			UnityEngine.Vector3 velocity = this.rigidbody.velocity;
+			UnityEngine.Vector3 velocityChange = targetVelocity - velocity;
 			// Only the horizontal velocity change is clamped per step; y is zeroed so gravity and
 			// jumps are not cancelled.
-			vector2.x = (float)UnityEngine.Mathf.Clamp(vector2.x, ((float)-this.maxVelocityChange), ((float)this.maxVelocityChange));
-			vector2.z = (float)UnityEngine.Mathf.Clamp(vector2.z, ((float)-this.maxVelocityChange), ((float)this.maxVelocityChange));
-			vector2.y = (float)0;
-			this.rigidbody.AddForce(vector2, UnityEngine.ForceMode.VelocityChange);
-			if ((bool)canJump && (bool)UnityEngine.Input.GetButton("Jump"))
+			velocityChange.x = UnityEngine.Mathf.Clamp(velocityChange.x, -this.maxVelocityChange, this.maxVelocityChange);
+			velocityChange.z = UnityEngine.Mathf.Clamp(velocityChange.z, -this.maxVelocityChange, this.maxVelocityChange);
+			velocityChange.y = 0;
+			this.rigidbody.AddForce(velocityChange, UnityEngine.ForceMode.VelocityChange);
+			if (canJump && UnityEngine.Input.GetButton("Jump"))
 			{
-				this.rigidbody.velocity = new UnityEngine.Vector3(a.x, (float)this.CalculateJumpVerticalSpeed(), a.z);
+				this.rigidbody.velocity = new UnityEngine.Vector3(velocity.x, this.CalculateJumpVerticalSpeed(), velocity.z);
 			}
 		}
 		// Its own gravity pulls it down every step, in the air and on the ground.
-		this.rigidbody.AddForce(new UnityEngine.Vector3((float)0, (float)-this.gravity * UnityEngine.Time.deltaTime, (float)0), UnityEngine.ForceMode.VelocityChange);
+		this.rigidbody.AddForce(new UnityEngine.Vector3(0, -this.gravity * UnityEngine.Time.deltaTime, 0), UnityEngine.ForceMode.VelocityChange);
 		// Turning happens every step, even in the air.
-		this.transform.Rotate((float)0, (float)((float)horizontal * (float)3), (float)0);
+		this.transform.Rotate(0, horizontal * 3, 0);
 		// Reset each step; OnCollisionStay sets it again while touching anything, so grounded
 		// means in contact during the last physics step.
-		grounded = (bool)false;
+		grounded = false;
 	}
 
 	public virtual void OnCollisionStay()
 	{
-		grounded = (bool)true;
+		grounded = true;
 	}
 
 	public virtual float CalculateJumpVerticalSpeed()
 	{
 		// v = sqrt(2gh); height 2 and gravity 10 give about 6.32.
-		return (float)UnityEngine.Mathf.Sqrt(((float)((float)((float)2 * (float)this.jumpHeight) * (float)this.gravity)));
+		return UnityEngine.Mathf.Sqrt(2 * this.jumpHeight * this.gravity);
 	}
 }
