@@ -9,7 +9,7 @@ public class GameDataManager {
 	public GameDataManager (){
 		// Each entry is four comma-separated fields. The fourth field is the price in coins, and a
 		// price of 0 means the car is free.
-		_carDataList = (UnityScript.Lang.Array) new string[]{"3,3,3,0","3,4,3,1250","4,4,3,2500","4,4,4,3500","4,4,4,4500","4,4,4,6666"};
+		_carDataList = new string[]{"3,3,3,0","3,4,3,1250","4,4,3,2500","4,4,4,3500","4,4,4,4500","4,4,4,6666"};
 	}
 
 	public virtual  void LoadScene ( string  sceneName  ){
@@ -21,7 +21,7 @@ public class GameDataManager {
 		}else{
 			name = sceneName;
 		}
-		Debug.Log(( ( ( (System.String)sceneName) +  " // LoadScene:"  ) + name));
+		Debug.Log(sceneName +  " // LoadScene:" + name);
 		if( ( name) !=  string.Empty  )   {
 			Application.LoadLevel(name);
 		}
@@ -38,21 +38,21 @@ public class GameDataManager {
 	/// only a strictly faster later time returns true.
 	/// </summary>
 	public virtual  bool checkNewRecord ( int level  ,  float  val  ){
-		if( PlayerPrefs.HasKey(( ( ( (System.String)"level_" ) +  level ))) )  {
-			var score  = PlayerPrefs.GetFloat(( ( ( (System.String)"level_" ) +  level )));
+		if( PlayerPrefs.HasKey("level_" +  level) )  {
+			var score  = PlayerPrefs.GetFloat("level_" +  level);
 			if( ( val) <  score   )   {
-				PlayerPrefs.SetFloat(( ( ( (System.String)"level_" ) +  level  )) ,  val );
+				PlayerPrefs.SetFloat("level_" +  level ,  val );
 				return true;
 			}
 		}else{
-			PlayerPrefs.SetFloat(( ( ( (System.String)"level_" ) +  level  )) ,  val );
+			PlayerPrefs.SetFloat("level_" +  level ,  val );
 		}
 		return false;
 	}
 
 	public virtual  float getLevelScore ( float  level  ){
 		// Returns -1 when the level has no saved time yet.
-		return ( ( !PlayerPrefs.HasKey(( ( ( (System.String)"level_" ) +  level ))) )  ? ( ( float)-1f ) : ( ( float)PlayerPrefs.GetFloat(( ( ( (System.String)"level_" ) +  level ))) ) );
+		return !PlayerPrefs.HasKey("level_" +  level)  ? -1f : PlayerPrefs.GetFloat("level_" +  level);
 	}
 
 	/// <summary>
@@ -63,9 +63,7 @@ public class GameDataManager {
 		var entry =  _carDataList[ index ];
 		if( !( ( entry as string) != null ) ) entry = Boo.Lang.Runtime.RuntimeServices.Coerce( entry , typeof(string) );
 		var text  = ( ( string)entry ).Split(new char[]{',' });
-		UnityScript.Lang.Array val  = null;
-		val = ( (UnityScript.Lang.Array) text );
-		return val;
+		return text;
 	}
 
 	public virtual  bool checkCarIsOwn ( int  index  ){
@@ -75,9 +73,9 @@ public class GameDataManager {
 		var text  = ( ( string)data );
 		// The price string gets "0" appended before parsing, so only a price of "0" parses to
 		// zero. For example, "0" becomes "00", which is 0.
-		var price  = UnityScript.Lang.UnityBuiltins.parseInt(( ( ( (System.String)text) +  0f ) ));
-		if( PlayerPrefs.HasKey(( ( ( (System.String)"car" ) +  index ))) )  {
-			if( ( PlayerPrefs.GetInt(( ( ( (System.String)"car" ) +  index ))) ) ==  1   )   {
+		var price  = UnityScript.Lang.UnityBuiltins.parseInt(text +  0f);
+		if( PlayerPrefs.HasKey("car" +  index) )  {
+			if( ( PlayerPrefs.GetInt("car" +  index) ) ==  1   )   {
 				return true;
 			}
 		}else{
@@ -95,15 +93,15 @@ public class GameDataManager {
 		var data =  getCarData(index)[ 3 ];
 		if( !( ( data as string) != null ) ) data = Boo.Lang.Runtime.RuntimeServices.Coerce( data , typeof(string) );
 		var text  = ( ( string)data );
-		var cost  = (int)(( ( 	(float) UnityScript.Lang.UnityBuiltins.parseInt(text) ) + ( 0f ) ));
-		Debug.Log(( ( ( ( (System.String)"BuyCar..."  ) +  getPlayerCoin()) +  " Cost:"  ) + cost));
+		var cost  = UnityScript.Lang.UnityBuiltins.parseInt(text);
+		Debug.Log("BuyCar..." +  getPlayerCoin() +  " Cost:" + cost);
 		int val ;
 		if( ( getPlayerCoin ()) >=  cost   )   {
-			Debug.Log(( (System.String)"BuySuccess! " ));
+			Debug.Log("BuySuccess! ");
 			// Coins are deducted and ownership saved only when the balance covers the cost, so the
 			// balance never goes negative here.
 			PlayerPrefs.SetInt("Coin" ,  ( ( PlayerPrefs.GetInt("Coin") - cost ) ));
-			PlayerPrefs.SetInt(( ( ( (System.String)"car" ) +  index  )) ,  1 );
+			PlayerPrefs.SetInt("car" +  index ,  1 );
 			val  = 1;
 		}else{
 			val  = 0;

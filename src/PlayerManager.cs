@@ -38,12 +38,11 @@ public class PlayerManager {
 	}
 
 	public virtual  void onAccPress (){
-        var _this  = this;
 		if( isPause )   {
 			return ;
 		}
 		_isAcc = true;
-		_this.playIdleAni();
+		playIdleAni();
 	}
 
 	public virtual  void onAccOver (){
@@ -63,12 +62,11 @@ public class PlayerManager {
 	}
 
 	public virtual  void onN2OPress (){
-        var _this  = this;
 		if( isPause )   {
 			return ;
 		}
 		_isN2O = true;
-		_this.playIdleAni();
+		playIdleAni();
 		// The boost itself is applied in updatePlayerSpeed. This check has no effect.
 		if( ( _N2ONum) >  0.01f )   {
 		}
@@ -82,15 +80,10 @@ public class PlayerManager {
 	}
 
 	public virtual  bool isN2OSpeed (){
-		var val  = ( _isN2O );
-		if( val )   {
-			val = (  ( _N2ONum) >  0.01f );
-		}
-		return val ;
+		return _isN2O && _N2ONum >  0.01f;
 	}
 
 	 void updatePlayerSpeed (){
-        var _this  = this;
 		if( null ==  _player )   {
 			return ;
 		}
@@ -146,7 +139,7 @@ public class PlayerManager {
 				// The stop animation plays once, on the tick the speed reaches exactly 0.
 				if( _speed ==  0 )   {
 					if( !_stop )   {
-						_this.playStopAni();
+						playStopAni();
 						_stop = true;
 					}
 				}else{
@@ -174,7 +167,7 @@ public class PlayerManager {
 		}
 		// The non-AI car becomes the controlled player. If several are added, the last one wins.
 		if( !((PlayerController) player.GetComponent(typeof(PlayerController))).isAI )   {
-			this._player  = (PlayerController) ((PlayerController)player.GetComponent(typeof(PlayerController)));
+			this._player  = (PlayerController)player.GetComponent(typeof(PlayerController));
         }
         for( var i  = 0;i < _playerArr.length;i ++ )   {
 			if( ( _playerArr[ i ]) ==  (object)player   )   {
@@ -188,23 +181,22 @@ public class PlayerManager {
 		}
 		_playerArr.Push(player);
 
-		Debug.Log(( ( ( (System.String)"_playerArr.length:" ) +  _playerArr.length)));
+		Debug.Log("_playerArr.length:" +  _playerArr.length);
 		// AI cars get their position in the list, counted from 1. The human player gets 0, and a
 		// duplicate gets -1.
-		return ( ( ( ((PlayerController)player.GetComponent(typeof(PlayerController))).isAI ) )  ? ( ( int)_playerArr.length ) : ( ( int)0 ) );
+		return ((PlayerController)player.GetComponent(typeof(PlayerController))).isAI ? _playerArr.length : 0;
 	}
 
 	public virtual  void initGame (){
 
 		_gameController =  (GameController) GameObject.Find("Game").GetComponent(typeof(GameController));
 		// Each car index raises the nitro cap by 0.05. Repeated calls keep adding to it.
-		N2OSpeed += ( ( ( (System.Single) ( ( float)(Constant.selectCar* 0.05f) ) )));
+		N2OSpeed += Constant.selectCar* 0.05f;
 	}
 
 	public virtual  void playerCompleteMission ( PlayerController  playerController  ){
-        var _this  = this;
 		if( playerController ==  _player )   {
-			_this.checkMission();
+			checkMission();
 		}
 	}
 
@@ -222,14 +214,14 @@ public class PlayerManager {
 				_player.playAniAndSnd(result);
 			}
 			_gameController.StartCoroutine_Auto(_gameController.missionComplete(result));
-			Debug.Log(( ( ( ( (System.String)"目标时间："  ) +  Constant.missionTarget) +  "；花费时间："  ) +  _player.getCostTime() ));
+			Debug.Log("目标时间：" +  Constant.missionTarget +  "；花费时间：" +  _player.getCostTime());
 		} else if( missionType ==  Constant.RANK_MISSION )  {
 			result = (  ( _player.curRank) <=  Constant.missionTarget );
 			if ( _player )   {
 				_player.playAniAndSnd(result);
 			}
 			_gameController.StartCoroutine_Auto(_gameController.missionComplete(result));
-			Debug.Log(( ( ( ( (System.String)"目标排名："  ) +  Constant.missionTarget) +  "；完成排名："  ) +  _player.curRank ));
+			Debug.Log("目标排名：" +  Constant.missionTarget +  "；完成排名：" +  _player.curRank);
 		}
 	}
 
@@ -238,16 +230,15 @@ public class PlayerManager {
 	}
 
 	public virtual  void UpdateS (){
-        var _this  = this;
-		_this.getCurRank();
-		_this.rndEnemySpeed();
+		getCurRank();
+		rndEnemySpeed();
 	}
 
 	 void rndEnemySpeed (){
 		Transform t  = null;
 		// Enemy power is adjusted only when the integer part of time mod 10 is 0, which means
 		// every frame during that second.
-		if( UnityScript.Lang.UnityBuiltins.parseInt(( ( (_time) %10 ) )) ==  0 )   {
+		if( UnityScript.Lang.UnityBuiltins.parseInt(_time %10) ==  0 )   {
 			for( var i  = 0;i < _playerArr.length;i ++ )   {
 				var item =  _playerArr[ i ];
 				if( !( item is Transform ) ) item = Boo.Lang.Runtime.RuntimeServices.Coerce( item , typeof(Transform) );
@@ -322,11 +313,10 @@ public class PlayerManager {
 	}
 
 	public virtual  void Fresh (){
-        var _this  = this;
-		_this.updateN2O();
+		updateN2O();
 		// Nitro is recharged before speed uses it in the same tick.
-		_this.updatePlayerSpeed();
-		_this.updateTime();
+		updatePlayerSpeed();
+		updateTime();
 	}
 
 	 void updateTime (){
@@ -338,7 +328,7 @@ public class PlayerManager {
 			isPause = true;
 			_gameController.StartCoroutine_Auto(_gameController.missionComplete(false));
 		}
-		_time += ( ( ((1* Time.deltaTime) )) );
+		_time += Time.deltaTime;
 	}
 
 	public virtual  float getCurTime (){
@@ -361,7 +351,7 @@ public class PlayerManager {
 		if( null ==  _player )   {
 			return ;
 		}
-		var guiText  = (GUIText) GameObject.Find("Time").guiText;
+		var guiText  = GameObject.Find("Time").guiText;
 
 		var costTime =  _player.getAllCostTime("String");
 		if( !( ( costTime as string) != null ) ) costTime = Boo.Lang.Runtime.RuntimeServices.Coerce( costTime , typeof(string) );
