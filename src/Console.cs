@@ -9,7 +9,7 @@ public class Console : UnityEngine.MonoBehaviour
 	private static float timeleft;
 	public static void  print(string log)
 	{
-		if (((UnityEngine.GameObject) (UnityEngine.GameObject.Find(@"Debug"))) != null) {
+		if (UnityEngine.GameObject.Find(@"Debug") != null) {
 			UnityEngine.GameObject.Find(@"Debug").guiText.text = log;
 		}
 	}
@@ -27,7 +27,7 @@ public class Console : UnityEngine.MonoBehaviour
 		// The first call closes a window straight away, because timeleft starts at 0.
 		if (!(timeleft > 0)) {
 			fps = accum / frames;
-			if (((UnityEngine.GameObject) (UnityEngine.GameObject.Find(@"Debug"))) != null) {
+			if (UnityEngine.GameObject.Find(@"Debug") != null) {
 				UnityEngine.GameObject.Find(@"Debug").guiText.text = string.Empty + fps.ToString(@"f2");
 			}
 			timeleft = 0.5f;

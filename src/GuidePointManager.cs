@@ -14,11 +14,11 @@ public class GuidePointManager {
 			return ;
 		}
 		_pointArr  = new UnityScript.Lang.Array();
-		var arr  = (GameObject) GameObject.Find("GuiPoint");
+		var arr  = GameObject.Find("GuiPoint");
 		for( var i  = 0;i < arr.transform.childCount;i ++ )   {
 			// Points are looked up by the names Cube1..CubeN in order, not by the children
 			// themselves. N is the child count.
-			_pointArr.Push(( (System.Object) GameObject.Find(( ( (System.String)"Cube" ) +  (i + 1) )).transform.position ));
+			_pointArr.Push(GameObject.Find("Cube" +  (i + 1)).transform.position);
 		}
 	}
 
@@ -44,7 +44,7 @@ public class GuidePointManager {
 		UnityScript.Lang.Array val  ;
 		// With no points, returns the origin with index 0.
 		if( null ==  _pointArr || ( _pointArr.length ) ==  0 )  {
-			val = ( new UnityScript.Lang.Array(( ( (System.Object) new Vector3(0 ,  0 ,  0) )) ,  0 ));
+			val = new UnityScript.Lang.Array(new Vector3(0 ,  0 ,  0) ,  0);
 		}else{
 			// The index wraps around in both directions: -1 becomes the last point, and length
 			// becomes 0.
@@ -54,8 +54,8 @@ public class GuidePointManager {
 			if( index >=  _pointArr.length )  {
 				index = 0;
 			}
-			var value  = (Vector3)((Vector3)_pointArr[ index ]);
-			val = ( new UnityScript.Lang.Array(( (System.Object)value ) ,  index ));
+			var value  = (Vector3)_pointArr[ index ];
+			val = new UnityScript.Lang.Array(value ,  index);
 		}
 		return val;
 	}
@@ -63,15 +63,15 @@ public class GuidePointManager {
 	public virtual  float getNextPointDis ( int  cur  ,  Vector3  pos  ){
 		float val  ;
 		if( null ==  _pointArr )   {
-			val = ( ( float)0 );
+			val = 0;
 		}else{
 			if( cur >=  _pointArr.length )   {
 				cur = 0;
 			}
 
-			var value  = (Vector3)((Vector3)_pointArr[ cur ]);
+			var value  = (Vector3)_pointArr[ cur ];
 			// Distance is measured on the ground plane only (x and z), so height is ignored.
-			val = ( ( (float) (Vector2.Distance(new Vector2(pos.x ,  pos.z ) ,  new Vector2(value.x ,  value.z ))) ) );
+			val = Vector2.Distance(new Vector2(pos.x ,  pos.z ) ,  new Vector2(value.x ,  value.z ));
 		}
 		return val;
 	}

@@ -54,7 +54,7 @@ public class MainGameUI : MonoBehaviour
 		}
 		// The player is pushed last, after every Enemy-tagged bike, so the player's marker is
 		// drawn on top of the enemy markers on the minimap.
-		_allMotor.push(GameObject.FindGameObjectWithTag("Player"));;
+		_allMotor.push(GameObject.FindGameObjectWithTag("Player"));
 	}
 	
 	/// <summary>
@@ -145,10 +145,9 @@ public class MainGameUI : MonoBehaviour
 	/// </summary>
 	public virtual void missionComplete(bool isWin)
 	{
-		MainGameUI go = this;
 		// Setting _start to false stops the race before the results panel slides in.
 		_start = false;
-		go.StartCoroutine_Auto(go.showResultPanel());
+		StartCoroutine_Auto(showResultPanel());
 		UnityScript.Lang.Array players = PlayerManager.getInstance().getPlayers();
 		Transform player;
 		GameObject listInfoP;
@@ -190,17 +189,17 @@ public class MainGameUI : MonoBehaviour
 					if(ti == 0)
 					{
 						listInfoP.transform.FindChild("Award_Label").SendMessage("setText","$ 500");
-						if((!player.GetComponent<PlayerController>().isAI))	go.setCoin(500);
+						if((!player.GetComponent<PlayerController>().isAI))	setCoin(500);
 					}
 					if(ti == 1)
 					{
 						listInfoP.transform.FindChild("Award_Label").SendMessage("setText","$ 300");
-						if((!player.GetComponent<PlayerController>().isAI)) go.setCoin(300);
+						if((!player.GetComponent<PlayerController>().isAI)) setCoin(300);
 					}
 					if(ti == 2)
 					{
 						listInfoP.transform.FindChild("Award_Label").SendMessage("setText","$ 100");
-						if((!player.GetComponent<PlayerController>().isAI)) go.setCoin(100);
+						if((!player.GetComponent<PlayerController>().isAI)) setCoin(100);
 					}
 				}
 			}

@@ -255,7 +255,7 @@ public class PlayerController : UnityEngine.MonoBehaviour
 	{
 		UnityScript.Lang.Array pointInfo = GuidePointManager.getInstance().getPoint(_curPos);
 		UnityEngine.Vector3 curPoint = ((UnityEngine.Vector3) pointInfo[0]);
-		float f = UnityEngine.Vector3.Dot((_transform.transform.forward), (curPoint - _transform.transform.localPosition));
+		float f = UnityEngine.Vector3.Dot(_transform.forward, curPoint - _transform.localPosition);
 		return f > 0;
 	}
 	
@@ -337,12 +337,10 @@ public class PlayerController : UnityEngine.MonoBehaviour
 	
 	public object getAllCostTime(object v)
 	{
-		object tempTime = null;
 		if (!(isComplete()))
 			_costTime = PlayerManager.getInstance().getCurTime();
 		// Passing "String" returns formatted text; any other argument returns the float total.
-		tempTime = ((!@"String".Equals(v))?(object) (_totalTime + _costTime):Utils.timeToString(_totalTime + _costTime));
-		return tempTime;
+		return !@"String".Equals(v) ? (object) (_totalTime + _costTime) : Utils.timeToString(_totalTime + _costTime);
 	}
 	
 	public bool isComplete()
@@ -373,7 +371,7 @@ public class PlayerController : UnityEngine.MonoBehaviour
 	private void  adjustAIPosition()
 	{
 		if (!_grounded) {
-			airTime += 1 * UnityEngine.Time.deltaTime;
+			airTime += UnityEngine.Time.deltaTime;
 		}
 		UnityEngine.Debug.Log(airTime);
 	}

@@ -14,8 +14,7 @@ public class SelectCarUI : MonoBehaviour
 	
 	public virtual void Awake ()
 	{
-		SelectCarUI go = this;
-		go.sortLevel();
+		sortLevel();
 	}
 	
 	public virtual void onBackClick ()

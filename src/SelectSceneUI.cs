@@ -15,8 +15,7 @@ public class SelectSceneUI : MonoBehaviour
 	
 	public virtual void Awake ()
 	{
-		SelectSceneUI go = this;
-		go.sortLevel();
+		sortLevel();
 	}
 	
 	public virtual void changeSelect ()

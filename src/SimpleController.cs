@@ -73,12 +73,10 @@ public class SimpleController : MonoBehaviour {
 	/// keeps following the race clock until isComplete is true, then stays frozen.
 	/// </summary>
 	public virtual System.Object getAllCostTime ( System.Object v  ){
-		System.Object val = null;
 		if( !isComplete () )  {
 			_costTime = PlayerManager.getInstance().getCurTime();
 		}
-		val = object.Equals( v ,  "String" )   ? ( ( object)Utils.timeToString(_costTime) ) : ( ( object)_costTime );
-		return val;
+		return object.Equals( v ,  "String" )   ? (object)Utils.timeToString(_costTime) : _costTime;
 	}
 
 	public virtual void Main (){

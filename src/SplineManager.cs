@@ -41,8 +41,8 @@ public class SplineManager {
 			lineRotation = Quaternion.identity;
 		}else{
 			_curTime += Time.deltaTime;
-			linePosition = _curSpline.getPointAtTime(( ( (System.Single) (_curTime) )));
-			lineRotation = _curSpline.GetQuaternionAtTime(( ( (System.Single) (_curTime) )));
+			linePosition = _curSpline.getPointAtTime((float)_curTime);
+			lineRotation = _curSpline.GetQuaternionAtTime((float)_curTime);
 		}
 	}
 

@@ -20,19 +20,19 @@ public class SplineTrigger : UnityEngine.MonoBehaviour
 	public virtual void Awake()
 	{
 		// The parent must hold the SplineController, or a null is passed to the manager.
-		this._spline = ((SplineController)((UnityEngine.Component)((UnityEngine.Component)this).transform.parent).GetComponent(typeof(SplineController)));
+		this._spline = (SplineController)this.transform.parent.GetComponent(typeof(SplineController));
 	}
 
 	public virtual void OnTriggerEnter(UnityEngine.Collider other)
 	{
 		// Only objects tagged Player react; other colliders are ignored.
-		if ((other.gameObject.tag == "Player"))
+		if (other.gameObject.tag == Constant.PLAYER_TAG)
 		{
-			if ((flagIndex == 0))
+			if (flagIndex == 0)
 			{
 				SplineManager.getInstance().startSpline(this._spline);
 			}
-			else if ((flagIndex == 1))
+			else if (flagIndex == 1)
 			{
 				SplineManager.getInstance().stopSpline(this._spline);
 			}

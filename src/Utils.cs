@@ -78,7 +78,7 @@ public class Utils : MonoBehaviour
         // Truncates to whole seconds; e.g. 125.678 gives 125, then 2 minutes and 5 seconds.
         second = UnityScript.Lang.UnityBuiltins.parseInt(time);
         minute = Mathf.FloorToInt(second / 60);
-        second = System.Int32.Parse((second % 60).ToString());
+        second = second % 60;
         // Takes away only the leftover seconds, not the minutes, so time keeps its whole part and
         // only its last two digits are used; 120.678 prints "0.68" and "68".
         time -= second;
@@ -106,7 +106,7 @@ public class Utils : MonoBehaviour
     {	
 		// Range with integer bounds leaves out the upper one, so num is always a valid index; on
 		// an empty pool the indexing below fails.
-		int num = System.Int32.Parse(Random.Range(0,_nameList.Count).ToString());
+		int num = Random.Range(0,_nameList.Count);
 		string name = (string)_nameList[num];
 		// Removal keeps names unique until initNamePool refills the pool.
 		_nameList.RemoveAt(num);		
@@ -162,7 +162,7 @@ public class Utils : MonoBehaviour
         // part not yet moved; the cached list keeps its order because the work is done on a copy.
         for (int i = tempListData.Count; i > 0; i--)
         {
-            int index = System.Int32.Parse(Random.Range(0, i).ToString());
+            int index = Random.Range(0, i);
             PlayerData playerData = (PlayerData)tempListData[index];
             tempListData.RemoveAt(index);
             tempListData.Push(playerData);
