@@ -56,7 +56,7 @@ public class PlayerController : UnityEngine.MonoBehaviour
 			myName = @"YOU";
 			// Skins the player's bike with the chosen car's texture; selectCar must be in the
 			// range 1..textures.Length.
-			_motor.transform.FindChild("bike_crb").transform.renderer.material.mainTexture = textures[Constant.selectCar - 1];
+			_motor.transform.FindChild("bike_crb").renderer.material.mainTexture = textures[Constant.selectCar - 1];
 			if (null != audioSource && audioSource.isPlaying) {
 				audioSource.Stop();
 			}
@@ -420,7 +420,7 @@ public class PlayerController : UnityEngine.MonoBehaviour
 		float deSpeed = _deSpeed;
 		if (_transform.rigidbody.useGravity)
 			_transform.rigidbody.AddForce(new UnityEngine.Vector3(0, - 2, 0), UnityEngine.ForceMode.VelocityChange);
-		float steerAngle;
+		float pitchAngle;
 		UnityEngine.Vector3 localEulerAngles;
 		float nextPointDir;
 		float maxRotateAngle;
@@ -482,15 +482,15 @@ public class PlayerController : UnityEngine.MonoBehaviour
 		UnityEngine.Vector3 headPoint = Utils.getHeight(_transform.position, forward);
 		UnityEngine.Vector3 tailPoint = Utils.getHeight(_transform.position, - forward);
 		if (forward == 1)
-			steerAngle = Utils.getAngleBetweenPoint(tailPoint.z, tailPoint.y, headPoint.z, headPoint.y);
+			pitchAngle = Utils.getAngleBetweenPoint(tailPoint.z, tailPoint.y, headPoint.z, headPoint.y);
 		else if (forward == - 1)
-			steerAngle = Utils.getAngleBetweenPoint(headPoint.z, headPoint.y, tailPoint.z, tailPoint.y);
+			pitchAngle = Utils.getAngleBetweenPoint(headPoint.z, headPoint.y, tailPoint.z, tailPoint.y);
 		else 
-			steerAngle = 0;
+			pitchAngle = 0;
 		if (!(headPoint == UnityEngine.Vector3.zero) && !(tailPoint == UnityEngine.Vector3.zero)) {
-			float angleY = steerAngle * - forward;
+			float angleX = pitchAngle * - forward;
 			UnityEngine.Vector3 temp = _transform.localEulerAngles;
-			temp.x = angleY;
+			temp.x = angleX;
 			_transform.localEulerAngles = temp;
 			_grounded = true;
 		} else {
@@ -501,21 +501,21 @@ public class PlayerController : UnityEngine.MonoBehaviour
 			deSpeed = _maxSpeed;
 		if (!(speed <= deSpeed))
 			speed = deSpeed;
-		UnityEngine.Vector3 _targetSpeed;
+		UnityEngine.Vector3 targetSpeed;
 		// AI forward target is power × 4 × speed. For example, power 8 at speed 1 gives 32.
 		if (isAI) 
-			_targetSpeed = new UnityEngine.Vector3(h, 0, power * 10 * 0.4f * speed);
+			targetSpeed = new UnityEngine.Vector3(h, 0, power * 10 * 0.4f * speed);
 		else 
-			_targetSpeed = new UnityEngine.Vector3(h, 0, PlayerManager.getInstance().getPlayerSpeed() * power * 10 * 0.4f);
-		_targetSpeed = _transform.TransformDirection(_targetSpeed);
-		UnityEngine.Vector3 speedV = rigidbody.velocity;
-		UnityEngine.Vector3 speed_ = _targetSpeed - speedV;
+			targetSpeed = new UnityEngine.Vector3(h, 0, PlayerManager.getInstance().getPlayerSpeed() * power * 10 * 0.4f);
+		targetSpeed = _transform.TransformDirection(targetSpeed);
+		UnityEngine.Vector3 velocity = rigidbody.velocity;
+		UnityEngine.Vector3 speedChange = targetSpeed - velocity;
 		// The velocity change per frame is clamped to ±10 on x and z. The y change is zeroed so
 		// gravity and the downforce stay in charge.
-		speed_.x = UnityEngine.Mathf.Clamp(speed_.x, - 10, 10);
-		speed_.z = UnityEngine.Mathf.Clamp(speed_.z, - 10, 10);
-		speed_.y = 0;
-		_transform.rigidbody.AddForce(speed_, UnityEngine.ForceMode.VelocityChange);
+		speedChange.x = UnityEngine.Mathf.Clamp(speedChange.x, - 10, 10);
+		speedChange.z = UnityEngine.Mathf.Clamp(speedChange.z, - 10, 10);
+		speedChange.y = 0;
+		_transform.rigidbody.AddForce(speedChange, UnityEngine.ForceMode.VelocityChange);
 		if (!isAI)
 			playEngineSound();
 	}

@@ -16,7 +16,7 @@ public class Roll : MonoBehaviour
 	{
 		_transform = gameObject.transform;
 		// id is 1-based, so id - 1 indexes both textures and Globe.list_currentIndex.
-		_transform.FindChild("bike_crb").transform.renderer.material.mainTexture = textures[id - 1];
+		_transform.FindChild("bike_crb").renderer.material.mainTexture = textures[id - 1];
 	}
 	
 	// Update is called once per frame
